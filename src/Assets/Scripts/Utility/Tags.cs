@@ -1,0 +1,4 @@
+public class Tags
+{
+    public static readonly string GUY = "Guy";
+}
