@@ -108,6 +108,8 @@ namespace UnityEngine
             Time.time = 0;
             Application.loadedLevelName = Application.levelToLoad = null;
             PlayerPrefs.prefs.Clear();
+            Screen.width = 800;
+            Screen.height = 480;
         }
     }
 
