@@ -30,7 +30,7 @@ public class HighScoreTests : HostTest
     [Fact]
     public async Task ABetterBestIsSentTheListsLoadThePlayerIsMarkedAndClosingSaves()
     {
-        WebApplication app = await Serve("list=Highway&user=bob&val=300", "list=Prison&user=cat&val=42");
+        await using WebApplication app = await Serve("list=Highway&user=bob&val=300", "list=Prison&user=cat&val=42");
         PlayerPrefs.SetString(DatasProfile.USER_NAME, "ann");
         PlayerPrefs.SetInt(DatasProfile.RUNNING_DISTANCE_BEST, 500);
         PlayerPrefs.SetInt(DatasProfile.RUNNING_DISTANCE_LAST_WRITE, 100);
@@ -51,13 +51,12 @@ public class HighScoreTests : HostTest
         Assert.False(Button.lockButtnos);
         Assert.Equal(1, PlayerPrefs.GetInt(DatasProfile.LAST_LIST_SELECTED));
         Assert.Equal("ann_2", PlayerPrefs.GetString(DatasProfile.USER_NAME));
-        await app.StopAsync();
     }
 
     [Fact]
     public async Task WithoutANameTheFormCleansItAndSubmitSavesItAndLoadsTheLists()
     {
-        WebApplication app = await Serve("list=Highway&user=bob&val=300");
+        await using WebApplication app = await Serve("list=Highway&user=bob&val=300");
         Start("menu_main");
         Assert.NotNull(Drawn("Submit"));
         Run("type Jo hn!_" + new string('x', 40));
@@ -65,20 +64,18 @@ public class HighScoreTests : HostTest
         Assert.Equal("Jo_hn_" + new string('x', 24), PlayerPrefs.GetString(DatasProfile.USER_NAME));
         Run("wait 0.2");
         Assert.Equal(new[] { "1 ", "bob", "300" }, Rows());
-        await app.StopAsync();
     }
 
     [Fact]
     public async Task ABestEqualToTheLastWrittenIsOnlyRead()
     {
-        WebApplication app = await Serve("list=Highway&user=bob&val=300");
+        await using WebApplication app = await Serve("list=Highway&user=bob&val=300");
         PlayerPrefs.SetString(DatasProfile.USER_NAME, "ann");
         PlayerPrefs.SetInt(DatasProfile.RUNNING_DISTANCE_BEST, 300);
         PlayerPrefs.SetInt(DatasProfile.RUNNING_DISTANCE_LAST_WRITE, 300);
         Start("menu_main", 4);
         Assert.Equal(new[] { "1 ", "bob", "300" }, Rows());
         Assert.Equal("bob:300\n", new WWW(LISTS + "read.php?list=Highway").text);
-        await app.StopAsync();
     }
 
     [Fact]
