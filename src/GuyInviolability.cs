@@ -16,11 +16,11 @@ public class GuyInviolability : MonoBehaviour
 
     public void StartBlink()
     {
+        stopBlink = false;
         if (stopBlink)
             return;
 
         Invoke("MeshOff", blinkTime);
-        stopBlink = false;
     }
 
     public void MeshOff()

@@ -79,12 +79,14 @@ public class HighScoreTests : HostTest
     }
 
     [Fact]
-    public void WithNoServerTheListsStayEmptyAndExitCloses()
+    public void WithNoServerTheListsStayEmptyTheBestStaysUnsentAndExitCloses()
     {
         PlayerPrefs.SetString(DatasProfile.USER_NAME, "ann");
+        PlayerPrefs.SetInt(DatasProfile.RUNNING_DISTANCE_BEST, 500);
         Start("menu_main", 4);
         Assert.NotNull(Drawn("scroll"));
         Assert.Empty(Rows());
+        Assert.Equal(-1, PlayerPrefs.GetInt(DatasProfile.RUNNING_DISTANCE_LAST_WRITE, -1));
         Run("press Exit");
         Assert.False(Find("highscore").GetComponent<HighScore>().enabled);
     }

@@ -107,7 +107,7 @@ public class RunnerTests : HostTest
     }
 
     [Fact]
-    public void BlinksWhileInviolableEndsShownAndStopBlinkStopsIt()
+    public void BlinksWhileInviolableEndsShownAndStopBlinkStopsItTillTheNextStart()
     {
         Start("game_runner");
         Guy guy = Find("guy").GetComponent<Guy>();
@@ -136,6 +136,9 @@ public class RunnerTests : HostTest
         Assert.True(body.enabled && hat.enabled);
         Run("wait 0.5");
         Assert.True(body.enabled && hat.enabled);
+        Run("send body StartBlink");
+        Run("wait 0.1");
+        Assert.False(body.enabled || hat.enabled);
     }
 
     [Fact]

@@ -176,6 +176,7 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task<string> download;
         string answer;
+        string failure;
         public readonly string url;
 
         public WWW(string url)
@@ -185,6 +186,7 @@ namespace UnityEngine
         }
 
         public string text { get { Wait(); return answer; } }
+        public string error { get { Wait(); return failure; } }
 
         internal void Wait()
         {
@@ -196,7 +198,8 @@ namespace UnityEngine
             catch (AggregateException e)
             {
                 answer = "";
-                Debug.LogError("WWW " + url + ": " + e.InnerException.Message);
+                failure = e.InnerException.Message;
+                Debug.LogError("WWW " + url + ": " + failure);
             }
         }
     }

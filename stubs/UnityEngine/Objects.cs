@@ -125,6 +125,8 @@ namespace UnityEngine
         {
             if (routine.MoveNext()) { Engine.coroutines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(this, routine)); }
         }
+
+        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.Key == this); }
     }
 
     public class Transform : Component, IEnumerable

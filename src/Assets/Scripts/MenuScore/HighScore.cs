@@ -89,6 +89,7 @@ public class HighScore : MonoBehaviour
         scoreList[0].Clear();
         scoreList[1].Clear();
         scoreList[2].Clear();
+        StopAllCoroutines();
     }
 
 
@@ -303,14 +304,23 @@ public class HighScore : MonoBehaviour
         else if (lastSave < best)
         {
             w = new WWW(http + "insert.php?list=" + bobmarkList + "&user=" + texUserName + "&val=" + best);
-            PlayerPrefs.SetInt(setLastWrite, best);
-            TakeBestVal();
+            StartCoroutine(SetLastWrite(w, setLastWrite, best));
         }
         else
         {
             w = new WWW(http + "read.php?list=" + bobmarkList);
         }
         return w;
+    }
+
+    private IEnumerator SetLastWrite(WWW w, string setLastWrite, int best)
+    {
+        yield return w;
+        if (string.IsNullOrEmpty(w.error))
+        {
+            PlayerPrefs.SetInt(setLastWrite, best);
+            TakeBestVal();
+        }
     }
 
 
