@@ -17,9 +17,6 @@ public class GuyInviolability : MonoBehaviour
     public void StartBlink()
     {
         stopBlink = false;
-        if (stopBlink)
-            return;
-
         Invoke("MeshOff", blinkTime);
     }
 
