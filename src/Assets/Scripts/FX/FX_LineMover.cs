@@ -16,7 +16,7 @@ public class FX_LineMover : MonoBehaviour
     private Vector3 currentSpeed;
     private Vector3 lineMoveSpeed;
 
-    private static readonly float toRadians = ((float)Mathf.PI / 180.0f);
+    private static readonly float toRadians = Mathf.PI / 180.0f;
 
     public Vector3 GetCurrentSpeed() { return currentSpeed; }
     

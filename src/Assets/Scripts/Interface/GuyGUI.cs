@@ -54,7 +54,7 @@ public class GuyGUI : MonoBehaviour
             return;
 
 
-        float c = (float)Screen.width / 800.0f;
+        float c = Screen.width / 800.0f;
         GUI.matrix = Matrix4x4.Scale( new Vector3( c, c, 1 ) );
         GUI.depth = 50;
 
@@ -276,7 +276,7 @@ public class GuyGUI : MonoBehaviour
         button.x += joyZone.x;
         button.y += joyZone.y;
 
-        float sc = (float)Screen.width / 800.0f;
+        float sc = Screen.width / 800.0f;
 
         button.x *= sc;
         button.y *= sc;

@@ -104,7 +104,7 @@ public class HighScore : MonoBehaviour
 
     public void OnGUI()
     {
-        GUI.matrix = Matrix4x4.Scale(new Vector3((float)Screen.width / 800.0f, (float)Screen.width / 800.0f, 1));
+        GUI.matrix = Matrix4x4.Scale(new Vector3(Screen.width / 800.0f, Screen.width / 800.0f, 1));
         GUI.depth = 1;
         GUI.skin = skin;
 
@@ -237,7 +237,7 @@ public class HighScore : MonoBehaviour
 
             TouchId tid = obj as TouchId;
 
-            if ((object)tid == null)
+            if (tid == null)
                 return false;
 
             return this.id == tid.id && (position - tid.position).magnitude < 0.01f;
