@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class HighScore : MonoBehaviour
 {
-    public static readonly string[] BOBMARK_LIST = { "Highway", "Prison", "Falling" };
-    public static readonly GUILayoutOption[] BOBMARK_LIST_OPTIONS = {   GUILayout.MaxWidth(300),
+    public static readonly string[] BOOKMARK_LIST = { "Highway", "Prison", "Falling" };
+    public static readonly GUILayoutOption[] BOOKMARK_LIST_OPTIONS = {   GUILayout.MaxWidth(300),
                                                                         GUILayout.MaxWidth(300),
                                                                         GUILayout.MaxWidth(300),
                                                                     };
@@ -147,7 +147,7 @@ public class HighScore : MonoBehaviour
             GUILayout.BeginHorizontal(GUILayout.MaxWidth(760), GUILayout.MinWidth(760));
             texUserName = GUILayout.TextField(texUserName,GUILayout.MaxWidth(180), GUILayout.MinWidth(180));
             texUserName = CheckText(texUserName);
-            selectedList = GUILayout.Toolbar(selectedList, BOBMARK_LIST, BOBMARK_LIST_OPTIONS);
+            selectedList = GUILayout.Toolbar(selectedList, BOOKMARK_LIST, BOOKMARK_LIST_OPTIONS);
             if (GUILayout.Button("Exit",GUILayout.MaxWidth(100), GUILayout.MinWidth(100)))
             {
                 enabled = false;
@@ -277,15 +277,15 @@ public class HighScore : MonoBehaviour
     {
         WWW w = null;
 
-        w = CheckTheBest(BOBMARK_LIST[0], DatasProfile.RUNNING_DISTANCE_LAST_WRITE, PlayerPrefs.GetInt(DatasProfile.RUNNING_DISTANCE_BEST, -1), PlayerPrefs.GetInt(DatasProfile.RUNNING_DISTANCE_LAST_WRITE, -1));       
+        w = CheckTheBest(BOOKMARK_LIST[0], DatasProfile.RUNNING_DISTANCE_LAST_WRITE, PlayerPrefs.GetInt(DatasProfile.RUNNING_DISTANCE_BEST, -1), PlayerPrefs.GetInt(DatasProfile.RUNNING_DISTANCE_LAST_WRITE, -1));       
         yield return w;
         AddToList(w, 0);
 
-        w = CheckTheBest(BOBMARK_LIST[1], DatasProfile.SPLATTE_COUNT_LAST_WRITE, PlayerPrefs.GetInt(DatasProfile.SPLATTE_COUNT_BEST, -1), PlayerPrefs.GetInt(DatasProfile.SPLATTE_COUNT_LAST_WRITE, -1));
+        w = CheckTheBest(BOOKMARK_LIST[1], DatasProfile.SPLATTE_COUNT_LAST_WRITE, PlayerPrefs.GetInt(DatasProfile.SPLATTE_COUNT_BEST, -1), PlayerPrefs.GetInt(DatasProfile.SPLATTE_COUNT_LAST_WRITE, -1));
         yield return w;
         AddToList(w, 1);
 
-        w = CheckTheBest(BOBMARK_LIST[2], DatasProfile.ROOF_DISTANCE_LAST_WRITE, PlayerPrefs.GetInt(DatasProfile.ROOF_DISTANCE_BEST, -1), PlayerPrefs.GetInt(DatasProfile.ROOF_DISTANCE_LAST_WRITE, -1));
+        w = CheckTheBest(BOOKMARK_LIST[2], DatasProfile.ROOF_DISTANCE_LAST_WRITE, PlayerPrefs.GetInt(DatasProfile.ROOF_DISTANCE_BEST, -1), PlayerPrefs.GetInt(DatasProfile.ROOF_DISTANCE_LAST_WRITE, -1));
         yield return w;
         AddToList(w, 2);
     }
@@ -294,21 +294,21 @@ public class HighScore : MonoBehaviour
 
    
 
-    private WWW CheckTheBest(string bobmarkList, string setLastWrite, int best, int lastSave)
+    private WWW CheckTheBest(string bookmarkList, string setLastWrite, int best, int lastSave)
     {
         WWW w = null;
         if (best == -1 || best == lastSave)
         {
-            w = new WWW(http + "read.php?list=" + bobmarkList);
+            w = new WWW(http + "read.php?list=" + bookmarkList);
         }
         else if (lastSave < best)
         {
-            w = new WWW(http + "insert.php?list=" + bobmarkList + "&user=" + texUserName + "&val=" + best);
+            w = new WWW(http + "insert.php?list=" + bookmarkList + "&user=" + texUserName + "&val=" + best);
             StartCoroutine(SetLastWrite(w, setLastWrite, best));
         }
         else
         {
-            w = new WWW(http + "read.php?list=" + bobmarkList);
+            w = new WWW(http + "read.php?list=" + bookmarkList);
         }
         return w;
     }
