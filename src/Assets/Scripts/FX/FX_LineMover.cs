@@ -73,10 +73,10 @@ public class FX_LineMover : MonoBehaviour
         }
 
         float sign2 = (speed > 0.0f) ? 1 : -1;
-        float hallway = dystans * sign2;
+        float halfWay = dystans * sign2;
 
-        firstPosition.x += ((direct == DirectMove.horizontal) || (direct == DirectMove.both)) ? hallway : 0;
-        firstPosition.y += ((direct == DirectMove.vertical) || (direct == DirectMove.both)) ? hallway : 0;
+        firstPosition.x += ((direct == DirectMove.horizontal) || (direct == DirectMove.both)) ? halfWay : 0;
+        firstPosition.y += ((direct == DirectMove.vertical) || (direct == DirectMove.both)) ? halfWay : 0;
     }
 
     public void Update()
